@@ -13,8 +13,10 @@ using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using Microsoft.Win32;
 using Jose;
+using CysaLin;
+using ZALVIVIA.Com.Ar;
 
-internal class Crypto
+public class Crypto
 {
     private static Random random = new Random();
     public static string RandomString(int length)
@@ -603,7 +605,7 @@ public class ClienteHTTP
     public void SalirAsync(LicenciaDataCliente lic, Action<ProxyResponse> callback)
     {
         WSClientHTTP wsclient = new WSClientHTTP(host);
-        wsclient.Salir(lic);
+        wsclient.SalirAsync(lic, callback);
     }
 
 

@@ -11,6 +11,7 @@ using System.Threading;
 using System.Web.Configuration;
 
 using Jose;
+using CysaLin;
 
 public class UnqId
 {
