@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
+using ZALVIVIA.Com.Ar;
 
 public class HelperHash
 {

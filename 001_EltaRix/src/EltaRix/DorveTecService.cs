@@ -204,8 +204,23 @@ public partial class DorveTecService : ServiceBase
     {
     }
 
+    public static void Main(string[] args)
+    {
+        ServiceBase.Run(new DorveTecService());
+    }
+
+    public void LogError(string s)
+    {
+        try
+        {
+            File.AppendAllText(@"C:\DorveTec\Log\error.log", "[" + DateTime.Now.ToString() + "] " + s + Environment.NewLine);
+        }
+        catch { }
+    }
+
     protected override void OnStop()
     {
+        StopServer();
         if (this.thread != null)
             this.thread.Abort();
         _eventLog.WriteEntry("El servicio se detuvo con éxito.", EventLogEntryType.Information);

@@ -36,6 +36,37 @@ namespace EltaRix
         private Uri wsLicenciamiento;
         
         static TangoLlaveConfiguracion llave = new TangoLlaveConfiguracion();
+        private Thread listenerThread;
+        public IPAddress ListeningIPInterface = IPAddress.Loopback;
+        public int ListeningPort
+        {
+            get { return port; }
+            set { port = value; }
+        }
+
+        /// <summary>
+        /// El listener atiende siempre por http; useHttps sólo indica el esquema con que se validó
+        /// Config.LicenciamientoUri, la dirección del servidor de licenciamiento que se usa aquí.
+        /// </summary>
+        public HTTPProxyServer(bool useHttps) : this(new Uri(Config.LicenciamientoUri))
+        {
+        }
+
+        public System.Threading.Tasks.Task<int> LicenciaDataActivacionAsync()
+        {
+            return System.Threading.Tasks.Task.Run(() => GetLicencias());
+        }
+
+        public void InitializeServer()
+        {
+            listenerThread = new Thread(Listen);
+            listenerThread.IsBackground = true;
+        }
+
+        public void StartServer()
+        {
+            listenerThread.Start();
+        }
 
         public HTTPProxyServer(Uri pWsLicencimiento)
         {
@@ -110,7 +141,7 @@ namespace EltaRix
             IPHostEntry ipEntry = Dns.GetHostEntry(hostName);
 
             IPAddress[] addr = ipEntry.AddressList;
-            listener.Prefixes.Add("http://127.0.0.1:" + port.ToString() + "/");
+            listener.Prefixes.Add("http://" + ListeningIPInterface + ":" + port.ToString() + "/");
             foreach (IPAddress _addr in addr)
             {
                 string p = "http://" + _addr.ToString() + ":" + port.ToString() + "/";
@@ -212,9 +243,11 @@ namespace EltaRix
         {
             try
             {
-                string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData)+"\\BALicense";
-                string dba = path+".\\sqlite.dat";
+                string path = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), "BALicense");
+                string dba = Path.Combine(path, "sqlite.dat");
                 ProxyLog.Log("CreandoDB");
+                if (! Directory.Exists(path))
+                    Directory.CreateDirectory(path);
                 try
                 {
                     File.Delete(dba);
@@ -227,11 +260,9 @@ namespace EltaRix
                 System.Data.SQLite.SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection(connString);
 
                 
-                if (! Directory.Exists(path))
-                    Directory.CreateDirectory(path);
-                Crypto.SavePassToFile(connString, path + ".\\db.dat");
+                Crypto.SavePassToFile(connString, Path.Combine(path, "db.dat"));
                 conn.Open();
-                Crypto.SavePassToFile(key, path + ".\\db.key");
+                Crypto.SavePassToFile(key, Path.Combine(path, "db.key"));
 
                 if (File.Exists(dba))
                 {
@@ -274,11 +305,11 @@ namespace EltaRix
                 data.DataBaseName = ini.Read("DataBaseName", "DataBase");
                 data.UserName = ini.Read("UserName", "DataBase");
                 data.ServerName = ini.Read("ServerName", "DataBase");
-                string folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\BALicense";
+                string folder = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), "BALicense");
                 if (!Directory.Exists(folder))
                     Directory.CreateDirectory(folder);
-                data.Password = Crypto.GetPassFromFile(folder + ".\\pdicc.dat");
-                data.UserName = Crypto.GetPassFromFile(folder + ".\\puser.dat");
+                data.Password = Crypto.GetPassFromFile(Path.Combine(folder, "pdicc.dat"));
+                data.UserName = Crypto.GetPassFromFile(Path.Combine(folder, "puser.dat"));
                 return data;
             }
             else
@@ -823,8 +854,8 @@ namespace EltaRix
         }
 
         private string getConn() {
-           string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "\\BALicense";
-           string connString = Crypto.GetPassFromFile(path + ".\\db.dat");
+           string path = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData), "BALicense");
+           string connString = Crypto.GetPassFromFile(Path.Combine(path, "db.dat"));
            return connString;
         }
     }
