@@ -23,6 +23,8 @@ namespace EltaRix
 
 public partial class DorveTecService : ServiceBase
 {
+    /// <summary>Puerto en que escucha el proxy.</summary>
+    public const int Puerto = 49090;
     private System.Threading.Thread thread;
     private HTTPProxyServer httpServer;
     private EventLog _eventLog;
@@ -118,12 +120,12 @@ public partial class DorveTecService : ServiceBase
                 else
                     httpServer.ListeningIPInterface = System.Net.IPAddress.Parse("127.0.0.1");
 
-                httpServer.ListeningPort = 49090;
+                httpServer.ListeningPort = Puerto;
             }
             else
             {
                 httpServer.ListeningIPInterface = System.Net.IPAddress.Loopback;
-                httpServer.ListeningPort = 49090;
+                httpServer.ListeningPort = Puerto;
             }
 
             // Called before the listener starts, with nothing awaited here, so startup does not

@@ -18,7 +18,7 @@ namespace ProxyControl
             sb.DataSource = servidor;
             sb.UserID = usuario;
 
-            Configuration cfg = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            System.Configuration.Configuration cfg = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             ConnectionStringsSection cs_section = (ConnectionStringsSection)cfg.GetSection("connectionStrings");
             // The named entry must already exist in the file; the indexer returns null for an
             // unknown name and this line then throws.

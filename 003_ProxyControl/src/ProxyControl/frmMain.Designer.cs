@@ -99,6 +99,7 @@ namespace ProxyControl
             this.itmActEmpresas.Name = "itmActEmpresas";
             this.itmActEmpresas.Size = new System.Drawing.Size(179, 22);
             this.itmActEmpresas.Text = "Actualizar Empresas";
+            this.itmActEmpresas.Click += new System.EventHandler(this.btnActualizarEmpresas_Click);
             // 
             // btnCerrar
             // 

@@ -161,8 +161,33 @@ namespace ProxyControl
         {
         }
 
+        /// <summary>
+        /// Pide al proxy que vuelva a traer las licencias (/proxy/update); con mostrarNotificacion
+        /// muestra su respuesta en el globo del icono de la bandeja.
+        /// </summary>
         private void ActualizarLicencias(bool mostrarNotificacion)
         {
+            string mensaje;
+            ToolTipIcon icono = ToolTipIcon.Info;
+            try
+            {
+                RestClient client = new RestClient("http://127.0.0.1:" + DorveTecService.Puerto);
+                RestRequest request = new RestRequest("/proxy/update", Method.POST);
+                request.AddHeader("x-id", UnqId.GetUnqId());
+                request.AddJsonBody(new { unqId = UnqId.GetUnqId() });
+                IRestResponse response = client.Execute(request);
+                if (response.StatusCode != System.Net.HttpStatusCode.OK)
+                    throw new Exception("El proxy no responde: " + response.StatusCode + " " + response.ErrorMessage);
+                ProxyResponse pr = JsonConvert.DeserializeObject<ProxyResponse>(response.Content);
+                mensaje = pr.data.ToString();
+            }
+            catch (Exception ex)
+            {
+                mensaje = ex.Message;
+                icono = ToolTipIcon.Error;
+            }
+            if (mostrarNotificacion)
+                ntyTry.ShowBalloonTip(5000, "Actualizar Licencias", mensaje, icono);
         }
 
         private void btnCerrar_Click(object sender, EventArgs e)

@@ -35,7 +35,7 @@ namespace ProxyControl
             adpEmpresa.Connection.ConnectionString = proxyCC.GetCSDicc().Replace("\\\\","\\");
             adpEmpresa.Fill(dtsDiccionario.BA_Empresa);
             txtUnqID.Text = UnqId.GetUnqId();
-            txtURL.Text = GetLocalIPAddress()+":7900";
+            txtURL.Text = GetLocalIPAddress()+":"+DorveTecService.Puerto;
             grdEmpresas.ForceInitialize();
             grvEmpresas.OptionsView.ShowButtonMode = ShowButtonModeEnum.ShowAlways;
         }
