@@ -6,6 +6,12 @@ using System.Data.SQLite;
 
 internal class DAOPuesto
 {
+    // cod_modulo y cod_programa se declaran INTEGER pero guardan códigos de texto ("CF") o números.
+    private static string Texto(SQLiteDataReader dr, int i)
+    {
+        return dr.GetFieldAffinity(i) == TypeAffinity.Int64 ? dr.GetInt64(i).ToString() : dr.GetString(i);
+    }
+
 
     public static List<Puesto> GetPuestosOcupados(string m_dbConnection)
     {
@@ -32,8 +38,8 @@ internal class DAOPuesto
                                                     , dr.GetString(1)
                                                     , (int)dr.GetInt16(2)
                                                     , dr.GetString(3)
-                                                    , dr.GetValue(5).ToString()
-                                                    , dr.GetValue(4).ToString()
+                                                    , Texto(dr, 5)
+                                                    , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );
@@ -77,8 +83,8 @@ internal class DAOPuesto
                                                     , dr.GetString(1)
                                                     , (int)dr.GetInt16(2)
                                                     , dr.GetString(3)
-                                                    , dr.GetValue(5).ToString()
-                                                    , dr.GetValue(4).ToString()
+                                                    , Texto(dr, 5)
+                                                    , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );
@@ -127,8 +133,8 @@ internal class DAOPuesto
                                                     , dr.GetString(1)
                                                     , (int)dr.GetInt16(2)
                                                     , dr.GetString(3)
-                                                    , dr.GetValue(5).ToString()
-                                                    , dr.GetValue(4).ToString()
+                                                    , Texto(dr, 5)
+                                                    , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );
@@ -273,8 +279,8 @@ internal class DAOPuesto
                                                     , dr.GetString(1)
                                                     , (int)dr.GetInt16(2)
                                                     , dr.GetString(3)
-                                                    , dr.GetValue(5).ToString()
-                                                    , dr.GetValue(4).ToString()
+                                                    , Texto(dr, 5)
+                                                    , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );
@@ -323,8 +329,8 @@ internal class DAOPuesto
                                                     , dr.GetString(1)
                                                     , (int)dr.GetInt16(2)
                                                     , dr.GetString(3)
-                                                    , dr.GetValue(5).ToString()
-                                                    , dr.GetValue(4).ToString()
+                                                    , Texto(dr, 5)
+                                                    , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );
@@ -373,8 +379,8 @@ internal class DAOPuesto
                                                     , dr.GetString(1)
                                                     , (int)dr.GetInt16(2)
                                                     , dr.GetString(3)
-                                                    , dr.GetValue(5).ToString()
-                                                    , dr.GetValue(4).ToString()
+                                                    , Texto(dr, 5)
+                                                    , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );

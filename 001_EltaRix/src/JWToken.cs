@@ -172,6 +172,7 @@ public class JWToken
     public JWToken(string pToken)
     {
         this.raw = pToken;
+        this.Header = new JWTHeader(this.raw);
         this.Payload = new JWTPayload(this.raw);
         this.Signture = new JWTSignature(this.raw);
     }

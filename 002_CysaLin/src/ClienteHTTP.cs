@@ -282,6 +282,7 @@ public class JWToken
 
     public JWToken(string pToken) {
         this.raw = pToken;
+        this.Header = new JWTHeader(this.raw);
         this.Payload = new JWTPayload(raw);
         this.Signture = new JWTSignature(raw);
 

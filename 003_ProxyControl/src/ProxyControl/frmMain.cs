@@ -187,7 +187,12 @@ namespace ProxyControl
                 icono = ToolTipIcon.Error;
             }
             if (mostrarNotificacion)
-                ntyTry.ShowBalloonTip(5000, "Actualizar Licencias", mensaje, icono);
+            {
+                ntyTry.BalloonTipTitle = "Actualizar Licencias";
+                ntyTry.BalloonTipText = mensaje;
+                ntyTry.BalloonTipIcon = icono;
+                ntyTry.ShowBalloonTip(5000);
+            }
         }
 
         private void btnCerrar_Click(object sender, EventArgs e)
