@@ -215,6 +215,8 @@ public class ProxyControlTests
     [Fact]
     public void Paso11_Job25_Tray_ShowsHidesAndReloadsLicences()
     {
+        // The icon shown at start stays in the tray.
+        Assert.True(Ui.Campo<NotifyIcon>(principal, "ntyTry").Visible);
         // Xvfb has no window manager to report the minimise, so the form's Resize handler is run by hand.
         Ui.Run(() => { principal.WindowState = FormWindowState.Minimized; Ui.Metodo(principal, "frmMain_Resize", principal, EventArgs.Empty); });
         Assert.False(principal.Visible);

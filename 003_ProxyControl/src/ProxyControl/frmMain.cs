@@ -112,7 +112,7 @@ namespace ProxyControl
             {
                 this.Hide();
             }
-            else if (this.WindowState == FormWindowState.Normal)
+            else if (this.WindowState == FormWindowState.Normal && this.Visible)
             {
                 ntyTry.Visible = false;
 
