@@ -237,8 +237,12 @@ public class ProxyControlTests
     [Fact]
     public void Paso12_Job26_Salir_StopsTheProxyAndEndsTheProgram()
     {
+        // The tray icon goes with the form, so no finalizer touches X11 at exit.
+        bool iconoLiberado = false;
+        Ui.Campo<NotifyIcon>(principal, "ntyTry").Disposed += (s, e) => iconoLiberado = true;
         Ui.Run(() => Click(principal, "itmSalir"));
         Assert.True(principal.IsDisposed);
+        Assert.True(iconoLiberado);
         Assert.Null(ProxyPing("127.0.0.1:" + eltarix::DorveTecService.Puerto));
     }
 

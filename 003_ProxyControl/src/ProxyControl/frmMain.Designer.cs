@@ -9,6 +9,7 @@ namespace ProxyControl
             if (disposing && (components != null))
             {
                 components.Dispose();
+                ntyTry.Dispose();
             }
             base.Dispose(disposing);
         }
