@@ -40,7 +40,7 @@ public class Crypto
             outputFile = new StreamReader(file);
             string mhost2 = Decrypt( outputFile.ReadToEnd());
             outputFile.Close();
-            string contenido = mhost2.Split(new char[] { '@' })[0];
+            string contenido = mhost2.Substring(0, mhost2.LastIndexOf('@'));
             return contenido;
         }
         else
@@ -241,8 +241,9 @@ public class JWTHeader
             headers = JWT.Headers(token);
 
             this.alg = headers["alg"].ToString();
-            this.typ = headers["typ"].ToString();
-            this.cty = headers["alg"].ToString();
+            object valor;
+            if (headers.TryGetValue("typ", out valor)) this.typ = valor.ToString();
+            if (headers.TryGetValue("cty", out valor)) this.cty = valor.ToString();
 
        
     }
@@ -468,6 +469,7 @@ public class TangoLlaveConfiguracion
             clave = Registry.LocalMachine.OpenSubKey(key86);
         }
 
+        if (clave == null) throw new Exception("Clave inexistente");
         if (clave.SubKeyCount == 0)
         {
             
@@ -494,9 +496,10 @@ public class TangoLlaveConfiguracion
         else {
 
             for (int i=0;i<clave.SubKeyCount;i++) {
-                this.llave = clave.GetSubKeyNames()[i].ToString();
-                string bsKeyHija = bsKey + llave;
+                string nombre = clave.GetSubKeyNames()[i].ToString();
+                string bsKeyHija = bsKey + nombre;
                 if (Registry.GetValue(bsKeyHija, "TipoSistema", "").ToString()=="GESTION") {
+                    this.llave = nombre;
                     Categoria = (string)Registry.GetValue(bsKeyHija, "Categoria", "");
                     Cliente = (string)Registry.GetValue(bsKeyHija, "Cliente", "");
                     ClientVersion = (string)Registry.GetValue(bsKeyHija, "ClientVersion", "");
@@ -513,7 +516,7 @@ public class TangoLlaveConfiguracion
             }
 
         }
-
+        clave.Close();
     }
 
     internal string toJSON()

@@ -162,6 +162,11 @@ public class UnqId
             Console.Write(err);
             return "";
         }
+        catch (Exception err)
+        {
+            Console.Write(err);
+            return "";
+        }
 
 
 
