@@ -178,7 +178,7 @@ internal class DAOPuesto
                     comQuery.Parameters.Add(new SQLiteParameter("@p_timestamp", p.timestamp));
                     comQuery.Parameters.Add(new SQLiteParameter("@p_ip" , p.IP));
                     
-                    comQuery.ExecuteNonQuery();
+                    blnReturn = comQuery.ExecuteNonQuery() >= 0;
 
                     tran.Commit();
                 }
@@ -243,7 +243,7 @@ internal class DAOPuesto
                     comQuery.CommandType = CommandType.Text;
                     comQuery.Parameters.Add(new SQLiteParameter("@p_unqid_puesto", unqid));
                                                    
-                    comQuery.ExecuteNonQuery();
+                    blnReturn = comQuery.ExecuteNonQuery() >= 0;
                     
                     tran.Commit();
                 }

@@ -109,7 +109,11 @@ public class JWTHeader
         headers = new Dictionary<string, object>();
         headers = Jose.JWT.Headers(token);
         alg = headers["alg"].ToString();
-        typ = headers["typ"].ToString();
+        object typValue;
+        if (headers.TryGetValue("typ", out typValue) && typValue != null)
+        {
+            typ = typValue.ToString();
+        }
         object ctyValue;
         if (headers.TryGetValue("cty", out ctyValue) && ctyValue != null)
         {

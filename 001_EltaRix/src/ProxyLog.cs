@@ -4,12 +4,13 @@ using System.Text;
 using EltaRix;
 
 /// <summary>
-/// Static logger shared by the whole service; level is kept in a static field, so calls from
-/// different threads can stamp a line with another call's prefix.
+/// Static logger shared by the whole service; the level is kept per thread, so each line carries
+/// the prefix of its own call.
 /// </summary>
 public class ProxyLog
 {
 
+    [ThreadStatic]
     static Importance importance;
 
     public static void Info(string s){
@@ -24,19 +25,15 @@ public class ProxyLog
         WriteLog(s, null);
     }
 
-    /// <summary>
-    /// Warning and Error both set the Log level, so their lines carry the [Log] prefix, not [War]
-    /// or [Err].
-    /// </summary>
     public static void Warning(string s){
 
-        importance = Importance.Log;
+        importance = Importance.Warning;
         WriteLog(s, null);
     }
 
     public static void Error(string s){
 
-        importance = Importance.Log;
+        importance = Importance.Error;
         WriteLog(s, null);
     }
 

@@ -31,8 +31,7 @@ class Puesto
         this.usuario = usuario;
         this.codPrograma = codPrograma;
         this.codModulo = codModulo;
-        // The timestamp argument is ignored; the record always gets the creation time.
-        this.timestamp = DateTime.Now;
+        this.timestamp = timestamp;
         this.IP = ip;
     }
 }

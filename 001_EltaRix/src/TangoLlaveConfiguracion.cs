@@ -72,16 +72,17 @@ public class TangoLlaveConfiguracion
                 {
                     for (int i = 0; i < clave.SubKeyCount; i++)
                     {
-                        // llave ends as the last subkey scanned, not necessarily the GESTION one;
-                        // when several are GESTION, the last one's values win.
-                        llave = clave.GetSubKeyNames()[i].ToString();
+                        // llave names the GESTION subkey whose values are loaded; when several
+                        // are GESTION, the last one wins.
+                        string nombre = clave.GetSubKeyNames()[i].ToString();
 
-                        string rutallave = ruta + llave;
+                        string rutallave = ruta + nombre;
 
                         // GetValue returns null when the key path does not exist, so ToString
                         // would throw here; the catch below rewraps it.
                         if (Registry.GetValue(rutallave, "TipoSistema", "").ToString() == "GESTION")
                         {
+                            llave = nombre;
                             Categoria = (string)Registry.GetValue(rutallave, "Categoria", "");
                             Cliente = (string)Registry.GetValue(rutallave, "Cliente", "");
                             ClientVersion = (string)Registry.GetValue(rutallave, "ClientVersion", "");
@@ -103,6 +104,7 @@ public class TangoLlaveConfiguracion
                 throw new Exception("Ha ocurrido un error - " + ex.Message);
             }
         }
+        clave.Close();
     }
 
     /// <summary>

@@ -136,7 +136,7 @@ public class UnqId
             foreach (ManagementObject mbo in Search.Get())
             {
                 // With several processors or boards, the last one enumerated is kept; a null
-                // property throws NullReferenceException, caught only in GetProcessorInfo.
+                // property throws NullReferenceException, caught here and in GetMBInfo.
                 ret = mbo["ProcessorId"].ToString();
             }
             return ret;
@@ -168,6 +168,10 @@ public class UnqId
             return ret;
         }
         catch (ManagementException e)
+        {
+            Console.Write(e);
+            return "";
+        } catch (Exception e)
         {
             Console.Write(e);
             return "";

@@ -15,13 +15,15 @@ public class ReglasTests
     public void DAOPuesto_AddReplacesTheSameSeat_AndReadsItsColumns()
     {
         DAOPuesto.FreePuestos(Proxy.Conexion);
+        DateTime timestamp = new DateTime(2026, 1, 2, 3, 4, 5);
         DAOPuesto.Add(Proxy.Conexion, Seat("R-1", "CF", DateTime.Now));
-        DAOPuesto.Add(Proxy.Conexion, Seat("R-1", "CF", DateTime.Now));
+        DAOPuesto.Add(Proxy.Conexion, Seat("R-1", "CF", timestamp));
         DAOPuesto.Add(Proxy.Conexion, Seat("R-2", "XX", DateTime.Now));
         Assert.Single(DAOPuesto.GetPuestosOcupadosByPrograma(Proxy.Conexion, "CF"));
         Puesto p = DAOPuesto.GetPuesto(Proxy.Conexion, "R-1", "CF", "2");
         Assert.Equal("CF", p.codPrograma);
         Assert.Equal("2", p.codModulo);
+        Assert.Equal(timestamp, p.timestamp);
         Assert.Null(DAOPuesto.GetPuesto(Proxy.Conexion, "R-1", "XX"));
         DAOPuesto.FreePuestos(Proxy.Conexion);
     }

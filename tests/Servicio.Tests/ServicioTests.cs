@@ -23,8 +23,10 @@ public class ServicioTests
     [Fact]
     public void Start_WithAnUnreachableLicensingAddress_DoesNotTakeIt()
     {
-        new DorveTecService().Process(new[] { "127.0.0.1:9" });
+        var servicio = new DorveTecService();
+        servicio.Process(new[] { "127.0.0.1:9" });
         Assert.Equal("http://127.0.0.1:18080/", Config.LicenciamientoUri);
+        servicio.Stop();
     }
 
     [Fact]
@@ -46,6 +48,10 @@ public class ServicioTests
         Assert.Equal("200", pr.code);
         Assert.Equal("127.0.0.1,14330", (string)pr.data.ServerName);
         Assert.Equal("DICCIONARIO", (string)pr.data.DataBaseName);
+        string pdicc = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BALicense", "pdicc.dat");
+        cysalin::Crypto.SavePassToFile("Clave@2024", pdicc);
+        Assert.Equal("Clave@2024", (string)Proxy.Post("/getinidata", "").data.Password);
+        System.IO.File.Delete(pdicc);
     }
 
     [Fact]
@@ -55,6 +61,7 @@ public class ServicioTests
         Assert.Equal("403.1", pr.code);
         Assert.Equal("Este producto no cuenta con licencia.", (string)pr.data);
         Assert.Empty(DAOLicencia.GetLicencia(Proxy.Conexion));
+        Assert.Equal(HttpStatusCode.InternalServerError, Proxy.Pedir("POST", "/getlicencia", "{", 2000).Item1);
     }
 
     [Fact]
@@ -105,6 +112,13 @@ public class ServicioTests
         Assert.Contains("20.01.000.3000", r.Item2);
         Assert.Contains("<td>49090</td>", r.Item2);
         Assert.Contains(new TangoLlaveConfiguracion().llave, r.Item2);
+        // With another, non-GESTION system installed, llave still names the GESTION one.
+        string llaves = @"SOFTWARE\Axoft\Tango2000\llaves\";
+        using (var otra = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(llaves + "ZZ-OTRA"))
+            otra.SetValue("TipoSistema", "CONTABILIDAD");
+        var llave = new TangoLlaveConfiguracion();
+        Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(llaves + "ZZ-OTRA");
+        Assert.Contains(llave.llave, r.Item2);
     }
 
     [Fact]

@@ -226,9 +226,9 @@ public partial class DorveTecService : ServiceBase
         if (this.thread != null)
             this.thread.Abort();
         _eventLog.WriteEntry("El servicio se detuvo con éxito.", EventLogEntryType.Information);
-        // tim is only created once startup gets past StartServer; if startup failed earlier, tim
-        // is null here and this line throws.
-        tim.Enabled = false;
+        // tim is only created once startup gets past StartServer.
+        if (tim != null)
+            tim.Enabled = false;
     }
 
     protected override void Dispose(bool disposing)

@@ -101,6 +101,7 @@ namespace EltaRix
         {
             try 
             {
+                aTimer.Dispose();
                 if (listener.IsListening)
                 {
                     dispose = true;
@@ -346,7 +347,13 @@ namespace EltaRix
             }
             catch (Exception ex)
             {
-                
+                ProxyLog.Debug("ProcessRequest", ex);
+                try
+                {
+                    response.StatusCode = (int)HttpStatusCode.InternalServerError;
+                    response.Close();
+                }
+                catch { }
             }
 
         }
@@ -380,7 +387,8 @@ namespace EltaRix
                 case "/proxy/getping":
                     responseString = JsonConvert.SerializeObject(QueryProxyPing());
                     break;
-                case "/getinidata":
+                // Usuario y contraseña de la base: sólo para los programas de esta máquina.
+                case "/getinidata" when request.IsLocal:
                     responseString = JsonConvert.SerializeObject(QueryTangoIniData(xUnqIdHeader, bodyData));
                     break;
                 case "/puesto/add":
@@ -418,7 +426,8 @@ namespace EltaRix
                     responseString = "Recurso no disponible";
                     break;
             }
-            output.Write(Encoding.ASCII.GetBytes(responseString), 0, responseString.Length);
+            byte[] buffer = Encoding.UTF8.GetBytes(responseString);
+            output.Write(buffer, 0, buffer.Length);
             output.Close();
             return response;
         }
@@ -848,7 +857,8 @@ namespace EltaRix
                     responseString = "Recurso no disponible";
                     break;
             }
-            output.Write(Encoding.ASCII.GetBytes(responseString), 0, responseString.Length);
+            byte[] buffer = Encoding.UTF8.GetBytes(responseString);
+            output.Write(buffer, 0, buffer.Length);
             output.Close();
             return response;
         }
