@@ -47,7 +47,7 @@ internal class Crypto
             miSR = new StreamReader(file);
             var cipherText = Crypto.Decrypt(miSR.ReadToEnd());
             miSR.Close();
-            var res = cipherText.Split('@')[0];
+            var res = cipherText.Substring(0, cipherText.LastIndexOf('@'));
             return res;
         }
         else
@@ -260,7 +260,6 @@ public class UnqId
             ManagementObjectSearcher searcher =
                 new ManagementObjectSearcher("root\\CIMV2",
                     "SELECT * FROM Win32_BaseBoard");
-            // Only ManagementException is caught here, so other errors reach GetUnqId.
             foreach (ManagementObject queryObj in searcher.Get())
             {
                 unqId = queryObj["SerialNumber"].ToString();
@@ -270,6 +269,11 @@ public class UnqId
         catch (ManagementException e)
         {
             Console.Write(e);
+            return "";
+        }
+        catch (Exception ex)
+        {
+            Console.Write(ex);
             return "";
         }
     }

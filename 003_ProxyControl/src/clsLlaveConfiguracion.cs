@@ -116,16 +116,16 @@ public class TangoLlaveConfiguracion
                     }
                     else
                     {
-                        // Every entry whose TipoSistema is "GESTION" overwrites the fields, so the
-                        // last match wins; llave keeps the last name scanned even when nothing
-                        // matched.
+                        // Every entry whose TipoSistema is "GESTION" overwrites the fields and
+                        // llave, so the last match wins.
                         for (int i = 0; i < this.clave.SubKeyCount; i++)
                         {
-                            this.llave = this.clave.GetSubKeyNames()[i].ToString();
-                            string subKey = tipoKey + this.llave;
+                            string nombre = this.clave.GetSubKeyNames()[i].ToString();
+                            string subKey = tipoKey + nombre;
 
                             if (Registry.GetValue(subKey, "TipoSistema", "").ToString() == "GESTION")
                             {
+                                this.llave = nombre;
                                 this.Categoria = (string)Registry.GetValue(subKey, "Categoria", "");
                                 this.Cliente = (string)Registry.GetValue(subKey, "Cliente", "");
                                 this.ClientVersion = (string)Registry.GetValue(subKey, "ClientVersion", "");

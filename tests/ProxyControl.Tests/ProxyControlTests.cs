@@ -92,8 +92,8 @@ public class ProxyControlTests
     {
         Ui.Run(() => Click(principal, "btnSetPasswordDiccionario"), Responder("axoft", null));
         Assert.Equal(Clave, new ProxyControlClient().GetIniData().Password);
-        Ui.Run(() => Click(principal, "btnSetPasswordDiccionario"), Responder("axoft", "Otra.2025"));
-        Assert.Equal("Otra.2025", new ProxyControlClient().GetIniData().Password);
+        Ui.Run(() => Click(principal, "btnSetPasswordDiccionario"), Responder("axoft", "Otra@2025"));
+        Assert.Equal("Otra@2025", new ProxyControlClient().GetIniData().Password);
         Ui.Run(() => Click(principal, "btnSetPasswordDiccionario"), Responder("axoft", Clave));
         Assert.Equal(Clave, new ProxyControlClient().GetIniData().Password);
     }
@@ -123,7 +123,8 @@ public class ProxyControlTests
     public void Paso05_Job19_Nueva_ChecksEnvironmentNameAndLogin_ThenInsertsTheCompany()
     {
         int paso = 0;
-        Ui.Run(() => { ppal = new frmPpal(); ppal.Show(); Seleccionar("empresa_ejemplo_v3"); Panel("Nueva"); }, f =>
+        // No row needs to be selected to add one.
+        Ui.Run(() => { ppal = new frmPpal(); ppal.Show(); Grilla.CurrentCell = null; Grilla.ClearSelection(); Panel("Nueva"); }, f =>
         {
             dynamic entorno = Ui.Campo<dynamic>(f, "cmbEntorno");
             switch (paso++)
@@ -220,13 +221,18 @@ public class ProxyControlTests
         // Xvfb has no window manager to report the minimise, so the form's Resize handler is run by hand.
         Ui.Run(() => { principal.WindowState = FormWindowState.Minimized; Ui.Metodo(principal, "frmMain_Resize", principal, EventArgs.Empty); });
         Assert.False(principal.Visible);
-        Ui.Run(() => { principal.WindowState = FormWindowState.Normal; Click(principal, "itmVer"); });
+        // Restoring the window hides the icon; closing or minimising it again shows the icon.
+        Ui.Run(() => { principal.WindowState = FormWindowState.Normal; Click(principal, "itmVer"); Ui.Metodo(principal, "frmMain_Resize", principal, EventArgs.Empty); });
         Assert.True(principal.Visible);
         Ui.Run(() => principal.Close());
         Assert.False(principal.Visible);
         Assert.False(principal.IsDisposed);
+        Assert.True(Ui.Campo<NotifyIcon>(principal, "ntyTry").Visible);
         Ui.Run(() => Ui.Metodo(principal, "ntyTry_DoubleClick", principal, EventArgs.Empty));
         Assert.True(principal.Visible);
+        Ui.Run(() => { Ui.Metodo(principal, "frmMain_Resize", principal, EventArgs.Empty); principal.WindowState = FormWindowState.Minimized; Ui.Metodo(principal, "frmMain_Resize", principal, EventArgs.Empty); });
+        Assert.True(Ui.Campo<NotifyIcon>(principal, "ntyTry").Visible);
+        Ui.Run(() => { principal.WindowState = FormWindowState.Normal; Click(principal, "itmVer"); });
 
         Ui.Run(() => Click(principal, "itmActLicencias"));
         Assert.Equal("No se han recuperado licencias.", Ui.Campo<NotifyIcon>(principal, "ntyTry").BalloonTipText);

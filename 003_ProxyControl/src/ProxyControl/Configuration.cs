@@ -132,9 +132,9 @@ namespace ProxyControl
                     double longResult; // ver si es double (Ej: "5,7")
                     if (!double.TryParse(v, out longResult))
                         return defaultValue;
-                    // The cast truncates toward zero, so "5,7" gives 5 and "-5,7" gives -5. A
-                    // value outside the int range gives an unspecified result before the clamp.
-                    result = (int)longResult;
+                    // The cast truncates toward zero, so "5,7" gives 5 and "-5,7" gives -5. The
+                    // value is clamped first, so one outside the int range gives the nearest bound.
+                    result = (int)Math.Max(minValue, Math.Min(maxValue, longResult));
                 }
                 // Clamping runs after parsing, so an out-of-range number yields the nearest bound,
                 // not the default.

@@ -107,9 +107,10 @@ namespace ProxyControl
         private void frmMain_Resize(object sender, EventArgs e)
         {
             // Minimizing hides the window entirely, so it can be brought back only through the
-            // tray icon.
+            // tray icon, which is shown again.
             if (FormWindowState.Minimized == this.WindowState)
             {
+                ntyTry.Visible = true;
                 this.Hide();
             }
             else if (this.WindowState == FormWindowState.Normal && this.Visible)
@@ -126,6 +127,7 @@ namespace ProxyControl
             if (this.salir == false)//si salir es falso cancelo el evento y quito  
             {
                 e.Cancel = true;
+                ntyTry.Visible = true;
                 this.Hide();
             }
             else //si salir es true cierro el formulario  
@@ -215,9 +217,9 @@ namespace ProxyControl
                 frmPpal frmPpal = new frmPpal();
                 frmPpal.ShowDialog();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -272,6 +274,7 @@ namespace ProxyControl
             DialogResult dialogResult = form.ShowDialog();
             value1 = textBox.Text;
             value2 = textBox2.Text;
+            form.Dispose();
             return dialogResult;
         }
 
@@ -381,6 +384,7 @@ namespace ProxyControl
                 cmd.Connection = cn;
                 cmd.CommandText = sql;
                 int retorno = cmd.ExecuteNonQuery();
+                cn.Close();
 
                 return retorno;
             }

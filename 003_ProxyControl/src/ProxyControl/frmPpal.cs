@@ -407,9 +407,8 @@ namespace ProxyControl
             }
 
 
-            // Uses GetCSDicc as returned, without the backslash replacement applied in the
-            // constructor.
-            SqlConnection cn = new SqlConnection(proxyCC.GetCSDicc());
+            // Same backslash replacement as in the constructor.
+            SqlConnection cn = new SqlConnection(proxyCC.GetCSDicc().Replace("\\\\","\\"));
             cn.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = cn;
@@ -429,16 +428,16 @@ namespace ProxyControl
         private void mnuEmpresas_ButtonClick(object sender, DevExpress.XtraBars.Docking2010.ButtonEventArgs e)
         {
 
-            // Every action, "N" included, needs a selected row first.
-            if (grvEmpresas.SelectedRowsCount == 0)
+            // The Tag holds the char set in the designer ('E', 'N' or 'D'), and ToString turns it
+            // into a one-letter string.
+            string actionButton = ((DevExpress.XtraBars.Docking2010.WindowsUIButton)e.Button).Tag.ToString();
+
+            // Every action but "N" needs a selected row first.
+            if (grvEmpresas.SelectedRowsCount == 0 && actionButton != "N")
             {
                 MessageBox.Show("Debe seleccionar una Empresa");
                 return;
             }
-
-            // The Tag holds the char set in the designer ('E', 'N' or 'D'), and ToString turns it
-            // into a one-letter string.
-            string actionButton = ((DevExpress.XtraBars.Docking2010.WindowsUIButton)e.Button).Tag.ToString();
 
             switch (actionButton)
             {
