@@ -68,7 +68,7 @@ public class ProxyControlTests
     };
 
     [Fact]
-    public void Paso01_Job15_FirstStartAsksThePassword_RefusesAWrongOne_SavesTheRightOne()
+    public void Paso01_FirstStartAsksThePassword_RefusesAWrongOne_SavesTheRightOne()
     {
         File.Delete(Path.Combine(carpeta, "pdicc.dat"));
         File.Delete(Path.Combine(carpeta, "puser.dat"));
@@ -88,7 +88,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso02_Job16_EstablecerContrasenia_StoresOnOk_KeepsOnCancel()
+    public void Paso02_EstablecerContrasenia_StoresOnOk_KeepsOnCancel()
     {
         Ui.Run(() => Click(principal, "btnSetPasswordDiccionario"), Responder("axoft", null));
         Assert.Equal(Clave, new ProxyControlClient().GetIniData().Password);
@@ -99,7 +99,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso03_Job17_ActualizarEmpresas_CopiesTheEnabledMssqlCompaniesOnce()
+    public void Paso03_ActualizarEmpresas_CopiesTheEnabledMssqlCompaniesOnce()
     {
         Ui.Run(() => Click(principal, "btnActualizarEmpresas"));
         Assert.Equal(new[] { "Se sincronizaron 3 bases" }, Ui.Mensajes);
@@ -108,7 +108,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso04_Job18_Administrador_OpensTheCompaniesGrid()
+    public void Paso04_Administrador_OpensTheCompaniesGrid()
     {
         int filas = -1;
         Ui.Run(() => Click(principal, "btnAdmin"), f =>
@@ -120,7 +120,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso05_Job19_Nueva_ChecksEnvironmentNameAndLogin_ThenInsertsTheCompany()
+    public void Paso05_Nueva_ChecksEnvironmentNameAndLogin_ThenInsertsTheCompany()
     {
         int paso = 0;
         // No row needs to be selected to add one.
@@ -147,7 +147,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso06_Job20_Editar_SavesOnlyAWorkingLogin_AndIntegratesANewlyIntegratedCompany()
+    public void Paso06_Editar_SavesOnlyAWorkingLogin_AndIntegratesANewlyIntegratedCompany()
     {
         DataRow Tango() => Empresas("empresa_ejemplo_v3").Single(r => (int)r["idServer"] < 9000);
         Ui.Run(() => { Seleccionar("empresa_ejemplo_v3"); Panel("Editar"); }, Editar(true, true, "mala"));
@@ -161,7 +161,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso07_Job21_Eliminar_OnlyCompaniesThatAreNotTango()
+    public void Paso07_Eliminar_OnlyCompaniesThatAreNotTango()
     {
         Ui.Run(() => { Grilla.CurrentCell = null; Grilla.ClearSelection(); Panel("Eliminar"); });
         Assert.Equal(new[] { "Debe seleccionar una Empresa" }, Ui.Mensajes);
@@ -179,7 +179,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso08_Job22_IntegrarButton_AsksThenRunsTheScripts()
+    public void Paso08_IntegrarButton_AsksThenRunsTheScripts()
     {
         Ui.Botones.Enqueue(DialogResult.Yes);
         Ui.Botones.Enqueue(DialogResult.No);
@@ -199,7 +199,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso09_Job23_AcercaDe_ShowsThisMachinesIdAndWhereTheProxyListens()
+    public void Paso09_AcercaDe_ShowsThisMachinesIdAndWhereTheProxyListens()
     {
         Assert.Equal(UnqId.GetUnqId(), Ui.Campo<Control>(ppal, "txtUnqID").Text);
         Assert.Contains("\"code\":\"200\"", ProxyPing(Ui.Campo<Control>(ppal, "txtURL").Text));
@@ -207,14 +207,14 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso10_Job24_Version()
+    public void Paso10_Version()
     {
         Ui.Run(() => Click(principal, "btnVersion"));
         Assert.Equal(new[] { "Version de ProxyControl 3.4" }, Ui.Mensajes);
     }
 
     [Fact]
-    public void Paso11_Job25_Tray_ShowsHidesAndReloadsLicences()
+    public void Paso11_Tray_ShowsHidesAndReloadsLicences()
     {
         // The icon shown at start stays in the tray.
         Assert.True(Ui.Campo<NotifyIcon>(principal, "ntyTry").Visible);
@@ -241,7 +241,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso12_Job26_Salir_StopsTheProxyAndEndsTheProgram()
+    public void Paso12_Salir_StopsTheProxyAndEndsTheProgram()
     {
         // The tray icon goes with the form, so no finalizer touches X11 at exit.
         bool iconoLiberado = false;
@@ -253,7 +253,7 @@ public class ProxyControlTests
     }
 
     [Fact]
-    public void Paso13_Job15_CancelAtTheFirstPasswordPromptClosesTheProgram()
+    public void Paso13_CancelAtTheFirstPasswordPromptClosesTheProgram()
     {
         File.Delete(Path.Combine(carpeta, "pdicc.dat"));
         frmMain otro = null;
