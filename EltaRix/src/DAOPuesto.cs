@@ -24,8 +24,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p = new SQLiteParameter();
-
                     comQuery.CommandText = "select * from puestos";
                     comQuery.CommandType = CommandType.Text;
                     comQuery.ExecuteNonQuery();
@@ -34,9 +32,9 @@ internal class DAOPuesto
                     {
                         while (dr.Read())
                         {
-                            Puesto rs = new Puesto((int)dr.GetInt16(0)
+                            Puesto rs = new Puesto(dr.GetInt16(0)
                                                     , dr.GetString(1)
-                                                    , (int)dr.GetInt16(2)
+                                                    , dr.GetInt16(2)
                                                     , dr.GetString(3)
                                                     , Texto(dr, 5)
                                                     , Texto(dr, 4)
@@ -66,8 +64,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p = new SQLiteParameter();
-
                     comQuery.CommandText = @"select *
                                             from puestos
                                             where puestos.cod_programa = @p_programa";
@@ -79,9 +75,9 @@ internal class DAOPuesto
                     {
                         while (dr.Read())
                         {
-                            Puesto rs = new Puesto((int)dr.GetInt16(0)
+                            Puesto rs = new Puesto(dr.GetInt16(0)
                                                     , dr.GetString(1)
-                                                    , (int)dr.GetInt16(2)
+                                                    , dr.GetInt16(2)
                                                     , dr.GetString(3)
                                                     , Texto(dr, 5)
                                                     , Texto(dr, 4)
@@ -114,8 +110,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p = new SQLiteParameter();
-
                     comQuery.CommandText = @"select *
                                             from puestos
                                             where puestos.cod_modulo = @p_modulo
@@ -129,9 +123,9 @@ internal class DAOPuesto
                     {
                         while (dr.Read())
                         {
-                            Puesto rs = new Puesto((int)dr.GetInt16(0)
+                            Puesto rs = new Puesto(dr.GetInt16(0)
                                                     , dr.GetString(1)
-                                                    , (int)dr.GetInt16(2)
+                                                    , dr.GetInt16(2)
                                                     , dr.GetString(3)
                                                     , Texto(dr, 5)
                                                     , Texto(dr, 4)
@@ -165,8 +159,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {                    
-                    SQLiteParameter pp = new SQLiteParameter();
-
                     comQuery.CommandText = @"INSERT INTO [puestos] ([unqid_puesto],[idLicencia],[usuario],[cod_modulo],[cod_programa],[timestamp],[ip]) 
                         VALUES(@p_unqid_puesto,@p_id_licencia, @p_usuario, @p_cod_modulo,@p_cod_programa,@p_timestamp,@p_ip)";
                     comQuery.CommandType = CommandType.Text;
@@ -204,8 +196,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p1 = new SQLiteParameter();
-
                     comQuery.CommandText = "delete from puestos where unqid_puesto like @p_unqid_puesto";
                     comQuery.CommandType = CommandType.Text;
                     comQuery.Parameters.Add(new SQLiteParameter("@p_unqid_puesto", p.unqidPuesto));
@@ -237,8 +227,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p = new SQLiteParameter();
-
                     comQuery.CommandText = "update `puestos` set `timestamp` = current_timestamp where unqid_puesto like @p_unqid_puesto";
                     comQuery.CommandType = CommandType.Text;
                     comQuery.Parameters.Add(new SQLiteParameter("@p_unqid_puesto", unqid));
@@ -263,8 +251,6 @@ internal class DAOPuesto
             cnn.Open();
             using (SQLiteCommand comQuery = new SQLiteCommand(cnn))
             {                
-                    SQLiteParameter p2 = new SQLiteParameter();
-
                     comQuery.CommandText = "select * from puestos where unqid_puesto like @p_unqid_puesto";
                     comQuery.CommandType = CommandType.Text;
                     comQuery.Parameters.Add(new SQLiteParameter("@p_unqid_puesto", unqid));
@@ -275,16 +261,15 @@ internal class DAOPuesto
 
                         while (dr.Read())
                         {
-                            Puesto tmp = new Puesto((int)dr.GetInt16(0)
+                            p = new Puesto(dr.GetInt16(0)
                                                     , dr.GetString(1)
-                                                    , (int)dr.GetInt16(2)
+                                                    , dr.GetInt16(2)
                                                     , dr.GetString(3)
                                                     , Texto(dr, 5)
                                                     , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );
-                            p = tmp;
                         }
                         dr.Close();
                     }
@@ -307,8 +292,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p1 = new SQLiteParameter();
-
                     comQuery.CommandText = @"select * 
                                             from puestos p
                                             where 
@@ -325,16 +308,15 @@ internal class DAOPuesto
                     {
                         while (dr.Read())
                         {
-                            Puesto tmp = new Puesto((int)dr.GetInt16(0)
+                            p = new Puesto(dr.GetInt16(0)
                                                     , dr.GetString(1)
-                                                    , (int)dr.GetInt16(2)
+                                                    , dr.GetInt16(2)
                                                     , dr.GetString(3)
                                                     , Texto(dr, 5)
                                                     , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );
-                            p = tmp;
                         }
                         dr.Close();
                     }
@@ -359,8 +341,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p1 = new SQLiteParameter();
-
                     comQuery.CommandText = @"select * 
                                             from puestos p
                                             where 
@@ -375,16 +355,15 @@ internal class DAOPuesto
                     {
                         while (dr.Read())
                         {
-                            Puesto tmp = new Puesto((int)dr.GetInt16(0)
+                            p = new Puesto(dr.GetInt16(0)
                                                     , dr.GetString(1)
-                                                    , (int)dr.GetInt16(2)
+                                                    , dr.GetInt16(2)
                                                     , dr.GetString(3)
                                                     , Texto(dr, 5)
                                                     , Texto(dr, 4)
                                                     , dr.GetDateTime(6)
                                                     , dr.GetString(7)
                                                 );
-                            p = tmp;
                         }
                         dr.Close();
                     }
@@ -409,8 +388,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p = new SQLiteParameter();
-
                     comQuery.CommandText = "delete from puestos";
                     comQuery.CommandType = CommandType.Text;
 
@@ -442,8 +419,6 @@ internal class DAOPuesto
             {
                 using (SQLiteTransaction tran = cnn.BeginTransaction())
                 {
-                    SQLiteParameter p = new SQLiteParameter();
-
                     comQuery.CommandText = "delete from puestos where CAST((JulianDay('now') - JulianDay(puestos.timestamp)) * 24 * 60 As Integer) > 5";
                     comQuery.CommandType = CommandType.Text;
 

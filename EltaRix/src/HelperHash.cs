@@ -67,9 +67,7 @@ public class HelperHash
         MD5 md5Hasher = MD5.Create();
 
         // Convert the input string to a byte array and compute the hash.
-        string hash = GetMd5Hash(md5Hasher, source);
-
-        return hash;
+        return GetMd5Hash(md5Hasher, source);
     }
 
     static bool VerifyMd5Hash(MD5 md5Hash, string input, string hash)

@@ -88,10 +88,9 @@ public class ProxyLog
         }
 
         try {
-            StreamWriter sw = null;
             // Opened in append mode on each call, so every line reopens the file; a write that
             // fails, for example on a locked file, is dropped silently.
-            sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"\log.txt", true);
+            StreamWriter sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"\log.txt", true);
             // Timestamp uses the current culture's default format, so the text differs between
             // machines.
             string Line = " [" + DateTime.Now.ToString() + "] : ";
@@ -147,10 +146,9 @@ public class ProxyLog
     private static void WriteLogServer(string s) {    
         
 		try {
-            StreamWriter sw = null;
             // HTTP traffic goes to its own httplog.txt next to the executable, separate from
             // log.txt.
-            sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"\httplog.txt", true);
+            StreamWriter sw = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + @"\httplog.txt", true);
             sw.WriteLine(s);
             sw.Flush();
             sw.Close();

@@ -53,7 +53,7 @@ public class TangoLlaveConfiguracion
                 // is still loaded.
                 if (clave.SubKeyCount == 1)
                 {
-                    llave = clave.GetSubKeyNames()[0].ToString();
+                    llave = clave.GetSubKeyNames()[0];
 
                     string rutallave = ruta + llave;
                     Categoria = (string)Registry.GetValue(rutallave, "Categoria", "");
@@ -74,7 +74,7 @@ public class TangoLlaveConfiguracion
                     {
                         // llave names the GESTION subkey whose values are loaded; when several
                         // are GESTION, the last one wins.
-                        string nombre = clave.GetSubKeyNames()[i].ToString();
+                        string nombre = clave.GetSubKeyNames()[i];
 
                         string rutallave = ruta + nombre;
 
@@ -113,7 +113,6 @@ public class TangoLlaveConfiguracion
     /// </summary>
     internal string toJSON()
     {
-        string json = Newtonsoft.Json.JsonConvert.SerializeObject(this);
-        return json;
+        return Newtonsoft.Json.JsonConvert.SerializeObject(this);
     }
 }

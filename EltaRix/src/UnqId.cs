@@ -26,13 +26,11 @@ public class UnqId
     /// </summary>
     public static string GetUnqId()
     {
-        string UnqId = "";
-
         // A cached value in unq.dat takes priority; an empty result means no cache and triggers
         // recomputation.
-        UnqId = Crypto.GetPassFromFile("unq.dat");
+        string unqId = Crypto.GetPassFromFile("unq.dat");
 
-        if (UnqId == "")
+        if (unqId == "")
         {
             string strHDInfo = GetHDInfo();
             string strOSInfo = GetOSInfo();
@@ -41,14 +39,14 @@ public class UnqId
 
             // The four parts are joined without separators before hashing, giving 64 hex
             // characters, uppercased for storage.
-            UnqId = Sha256(strHDInfo + strOSInfo + strProcessorInfo + strMotherboardInfo).ToUpper();
+            unqId = Sha256(strHDInfo + strOSInfo + strProcessorInfo + strMotherboardInfo).ToUpper();
 
-            Crypto.SavePassToFile(UnqId, "unq.dat");
+            Crypto.SavePassToFile(unqId, "unq.dat");
 
-            return UnqId;
+            return unqId;
         } else
         {
-            return UnqId;
+            return unqId;
         }
     }
 

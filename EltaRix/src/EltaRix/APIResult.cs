@@ -19,7 +19,3 @@ namespace EltaRix
         Error
     }
 }
-
-namespace GlobalJsonContexts
-{
-}

@@ -134,7 +134,7 @@ public partial class DorveTecService : ServiceBase
             httpServer.InitializeServer();
             httpServer.StartServer();
 
-            ProxyLog.Log("[Service.START] El servidor está escuchando en " + System.Net.IPAddress.Loopback + ":49090");
+            ProxyLog.Log("[Service.START] El servidor está escuchando en " + System.Net.IPAddress.Loopback + ":" + Puerto);
             tim = new System.Timers.Timer();
             tim.Elapsed += new System.Timers.ElapsedEventHandler(tim_Tick);
             // Fires every 10 seconds; the handler is empty.
@@ -179,8 +179,7 @@ public partial class DorveTecService : ServiceBase
     }
 
     Uri ValidarUriLicenciamiento(string sLicenciamiento) {
-        var ws = "";
-        ws = String.Format("{0}/lic/api/", sLicenciamiento);
+        var ws = String.Format("{0}/lic/api/", sLicenciamiento);
         var response = TestUri(ws);
         // A StatusCode of 0 means no response was received; the endpoint must also answer with the
         // body "OK".

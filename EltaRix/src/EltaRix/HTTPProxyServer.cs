@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using System.Diagnostics;
 using ZipUnzipTool;
 using Newtonsoft.Json.Serialization;
-using GlobalJsonContexts;
 using System.Timers;
 using CysaLin;
 
@@ -68,14 +67,14 @@ namespace EltaRix
             listenerThread.Start();
         }
 
-        public HTTPProxyServer(Uri pWsLicencimiento)
+        public HTTPProxyServer(Uri pWsLicenciamiento)
         {
             ProxyLog.Log("Creando instancia HTTPProxyServer");
-            ProxyLog.Log(pWsLicencimiento.ToString());
+            ProxyLog.Log(pWsLicenciamiento.ToString());
             try
             {
-                ProxyLog.Log(pWsLicencimiento.ToString());
-                wsLicenciamiento = pWsLicencimiento;
+                ProxyLog.Log(pWsLicenciamiento.ToString());
+                wsLicenciamiento = pWsLicenciamiento;
                 ProxyLog.Log("new Timer");
                 aTimer = new System.Timers.Timer(minuto*3);
                 ProxyLog.Log("new ElapsedEventHandler");
@@ -215,8 +214,7 @@ namespace EltaRix
             try
             {
                 WSClientProxy wscp = new WSClientProxy(wsLicenciamiento, llave);
-                APIResult resultado = wscp.Registrarse(licdata);
-                return resultado;
+                return wscp.Registrarse(licdata);
              }
              catch (Exception ex)
              {
@@ -230,8 +228,7 @@ namespace EltaRix
             try
             {
                 WSClientProxy wscp = new WSClientProxy(wsLicenciamiento, llave);
-                APIResult resultado = wscp.Recover(licdata);
-                return resultado;
+                return wscp.Recover(licdata);
             }
             catch (Exception ex)
             {
@@ -361,7 +358,7 @@ namespace EltaRix
         private HttpListenerResponse handlePOSTRequest()
         {
             string responseString = "";
-            string bodyData = new StreamReader(request.InputStream, request.ContentEncoding).ReadToEnd().ToString();
+            string bodyData = new StreamReader(request.InputStream, request.ContentEncoding).ReadToEnd();
             string xUnqIdHeader = "";
             try
             {
@@ -612,12 +609,11 @@ namespace EltaRix
         }
         #endregion "Methods to POST and Query"
 
-        #region "Metods to GET"
+        #region "Methods to GET"
 
         private string GetRegistro()
         {
-            string info = "";
-            info = GetHTML("registro.html.z");
+            string info = GetHTML("registro.html.z");
             info = info.Replace("{{ID}}", CF.HardwareInfo.GenerateUID("ProxyControl"));
             info = info.Replace("{{OPTIONS}}", GetOptionsInfo());
             info = info.Replace("{{LLAVE}}", llave.llave);
@@ -674,7 +670,6 @@ namespace EltaRix
 
         private string GetOptionsInfo()
         {
-            string info = "";
             WSClientProxy wscp = new WSClientProxy(wsLicenciamiento, llave);
             StringBuilder options = new StringBuilder();
             foreach (Programa dr in wscp.GetProgramas())
@@ -709,7 +704,7 @@ namespace EltaRix
             return HelperZip.DecompressString(result);
         }
 
-        #endregion "Metods to GET"
+        #endregion "Methods to GET"
 
         private ProxyResponse DeletePuesto(string unqid, string data)
         {
