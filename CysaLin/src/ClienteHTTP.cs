@@ -26,8 +26,7 @@ public class Crypto
     public static void SavePassToFile(string pass, string file)
     {
         string passNew = Encrypt(pass + "@" +RandomString(128));
-        StreamWriter outputFile = null;
-        outputFile = new StreamWriter(file, false);
+        StreamWriter outputFile = new StreamWriter(file, false);
         outputFile.WriteLine(passNew);
         outputFile.Flush();
         outputFile.Close();
@@ -36,12 +35,10 @@ public class Crypto
     {
         if (File.Exists(file))
         {
-            StreamReader outputFile = null;
-            outputFile = new StreamReader(file);
-            string mhost2 = Decrypt( outputFile.ReadToEnd());
-            outputFile.Close();
-            string contenido = mhost2.Substring(0, mhost2.LastIndexOf('@'));
-            return contenido;
+            StreamReader inputFile = new StreamReader(file);
+            string descifrado = Decrypt( inputFile.ReadToEnd());
+            inputFile.Close();
+            return descifrado.Substring(0, descifrado.LastIndexOf('@'));
         }
         else
         {
@@ -114,16 +111,14 @@ public class HelperHash
 
         public static string GetSignatureProxyResponse(string unqId, ProxyResponse pr) {
             
-            string signture = HelperHash.GetHash(pr.code + pr.data + unqId, HashAlgorithmTypes.MD5);
-            return signture;
+            return HelperHash.GetHash(pr.code + pr.data + unqId, HashAlgorithmTypes.MD5);
 
         }
 
         public static string GetSignatureProxyResponse(ProxyResponse pr)
         {
             string unqId = UnqId.GetUnqId();
-            string signture = HelperHash.GetHash(pr.code + pr.data + unqId, HashAlgorithmTypes.MD5);
-            return signture;
+            return HelperHash.GetHash(pr.code + pr.data + unqId, HashAlgorithmTypes.MD5);
 
         }
 
@@ -155,8 +150,7 @@ public class HelperHash
         public static string GetMD5(string source)
         {
             MD5 md5Hash = MD5.Create();
-            string hash = GetMd5Hash(md5Hash, source);
-            return hash;
+            return GetMd5Hash(md5Hash, source);
         }
         static bool VerifyMd5Hash(MD5 md5Hash, string input, string hash)
         {
@@ -236,8 +230,6 @@ public class JWTHeader
     public IDictionary<string, object> Headers { get => headers; }
 
     public JWTHeader(string token) {
-        headers = new Dictionary<string, object>();
-        
             headers = JWT.Headers(token);
 
             this.alg = headers["alg"].ToString();
@@ -252,15 +244,15 @@ public class JWTHeader
 
 public class JWTSignature
 {
-    private string signture;
+    private string signature;
 
-    public string Signature => signture;
+    public string Signature => signature;
 
     public JWTSignature(string pSignature) {
         string[] values = pSignature.Split(new char[] { '.' });
         try
         {
-            this.signture = values[2];
+            this.signature = values[2];
         }
         catch (IndexOutOfRangeException e)
         {
@@ -478,7 +470,7 @@ public class TangoLlaveConfiguracion
         else if (clave.SubKeyCount == 1)
         {
             //toma la primera llave
-            this.llave = clave.GetSubKeyNames()[0].ToString();
+            this.llave = clave.GetSubKeyNames()[0];
 
             string bsKeyHija = bsKey + llave;
 
@@ -496,7 +488,7 @@ public class TangoLlaveConfiguracion
         else {
 
             for (int i=0;i<clave.SubKeyCount;i++) {
-                string nombre = clave.GetSubKeyNames()[i].ToString();
+                string nombre = clave.GetSubKeyNames()[i];
                 string bsKeyHija = bsKey + nombre;
                 if (Registry.GetValue(bsKeyHija, "TipoSistema", "").ToString()=="GESTION") {
                     this.llave = nombre;
@@ -569,8 +561,7 @@ public class ClienteHTTP
     public ProxyResponse GetTangoIniData() {
 
         WSClientHTTP wsclient = new WSClientHTTP(host);
-        ProxyResponse pr = wsclient.GetTangoIniData();
-        return pr;
+        return wsclient.GetTangoIniData();
 
     }
 

@@ -19,8 +19,7 @@ public class UnqId
     public static string GetUnqId()
     {
 
-        string unqId = "";
-        unqId = Crypto.GetPassFromFile("unq.dat");
+        string unqId = Crypto.GetPassFromFile("unq.dat");
         if (unqId == "")
         {
             string hddInfo = GetHDInfo();
@@ -90,8 +89,7 @@ public class UnqId
     /// <returns></returns>
     private static string GetOSInfo()
     {
-        string OsInfo;
-        OsInfo = "";
+        string OsInfo = "";
 
         try
         {
@@ -115,8 +113,7 @@ public class UnqId
     /// <returns></returns>
     private static string GetProcessorInfo()
     {
-        string cpuInfo;
-        cpuInfo = "";
+        string cpuInfo = "";
         try
         {
 
@@ -146,8 +143,7 @@ public class UnqId
     /// <returns></returns>
     private static string GetMBInfo()
     {
-        string mbInfo;
-        mbInfo = "";
+        string mbInfo = "";
         try
         {
             System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_BaseBoard");
@@ -181,8 +177,7 @@ internal class WSClientHTTP
 
     public static void WriteLog(string s)
     {
-        StreamWriter outputFile = null;
-        outputFile = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "\\log.txt", true);
+        StreamWriter outputFile = new StreamWriter(AppDomain.CurrentDomain.BaseDirectory + "\\log.txt", true);
         outputFile.WriteLine(DateTime.Now.ToString() + ": " + s);
         outputFile.Flush();
         outputFile.Close();

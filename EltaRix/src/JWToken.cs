@@ -106,7 +106,6 @@ public class JWTHeader
     /// </summary>
     public JWTHeader(string token)
     {
-        headers = new Dictionary<string, object>();
         headers = Jose.JWT.Headers(token);
         alg = headers["alg"].ToString();
         object typValue;
@@ -126,15 +125,15 @@ public class JWTHeader
 
 public class JWTSignature
 {
-    private string signture;
-    public string Signature { get { return signture; } }
+    private string signature;
+    public string Signature { get { return signature; } }
 
     public JWTSignature(string pSignature)
     {
         string[] tPart = pSignature.Split('.');
         try
         {
-            signture = tPart[2];
+            signature = tPart[2];
         }
         catch (IndexOutOfRangeException ex)
         {
