@@ -7,7 +7,8 @@ using System.Text;
 using System.IO.MemoryMappedFiles;
 
 /// <summary>
-/// Stores strings in files, optionally AES-encrypted, and reads them back only up to the first '@'.
+/// Stores strings in files, optionally AES-encrypted, and reads them back without what follows
+/// their '@': GetPassFromFile cuts at the last '@', GetFromFile at the first.
 /// </summary>
 internal class Crypto
 {
@@ -23,14 +24,13 @@ internal class Crypto
     }
     /// <summary>
     /// The '@' plus 128 random hex characters makes each save produce different ciphertext.
-    /// GetPassFromFile drops everything from the first '@', so pass must not contain '@' itself.
+    /// GetPassFromFile drops everything from the last '@', so pass may contain '@' itself.
     /// The file is overwritten, not appended to.
     /// </summary>
     public static void SavePassToFile(string pass, string file)
     {
         var cipherText = Crypto.Encrypt(pass + "@" + RandomString(128));
-        StreamWriter miSW = null;
-        miSW = new StreamWriter(file, false);
+        StreamWriter miSW = new StreamWriter(file, false);
         miSW.WriteLine(cipherText);
         miSW.Flush();
         miSW.Close();
@@ -43,12 +43,10 @@ internal class Crypto
     {
         if (File.Exists(file))
         {
-            StreamReader miSR = null;
-            miSR = new StreamReader(file);
-            var cipherText = Crypto.Decrypt(miSR.ReadToEnd());
+            StreamReader miSR = new StreamReader(file);
+            var clearText = Crypto.Decrypt(miSR.ReadToEnd());
             miSR.Close();
-            var res = cipherText.Substring(0, cipherText.LastIndexOf('@'));
-            return res;
+            return clearText.Substring(0, clearText.LastIndexOf('@'));
         }
         else
         {
@@ -57,8 +55,7 @@ internal class Crypto
     }
     public static void SaveToFile(string content, string file)
     {
-        StreamWriter miSW = null;
-        miSW = new StreamWriter(file, false);
+        StreamWriter miSW = new StreamWriter(file, false);
         miSW.WriteLine(content);
         miSW.Flush();
         miSW.Close();
@@ -72,12 +69,10 @@ internal class Crypto
     {
         if (File.Exists(file))
         {
-            StreamReader miSR = null;
-            miSR = new StreamReader(file);
-            var cipherText = miSR.ReadToEnd();
+            StreamReader miSR = new StreamReader(file);
+            var content = miSR.ReadToEnd();
             miSR.Close();
-            var res = cipherText.Split('@')[0];
-            return res;              
+            return content.Split('@')[0];
         }
         else
         {
@@ -149,8 +144,7 @@ public class UnqId
     /// </summary>
     public static string GetUnqId()
     {
-        string unqId = "";
-        unqId = Crypto.GetPassFromFile("unq.dat");
+        string unqId = Crypto.GetPassFromFile("unq.dat");
         if (unqId == "")
         {
             string hDInfo = GetHDInfo();
@@ -208,7 +202,7 @@ public class UnqId
     }
     private static string GetOSInfo()
     {
-        string srt = "";
+        string osInfo = "";
         try
         {
             ManagementObjectSearcher searcher =
@@ -216,9 +210,9 @@ public class UnqId
                     "SELECT * FROM Win32_OperatingSystem");
             foreach (ManagementObject queryObj in searcher.Get())
             {
-                srt += queryObj["SerialNumber"].ToString();
+                osInfo += queryObj["SerialNumber"].ToString();
             }
-            return srt;
+            return osInfo;
         }
         catch (ManagementException e)
         {
@@ -228,7 +222,7 @@ public class UnqId
     }
     private static string GetProcessorInfo()
     {
-        string unqId = "";
+        string cpuInfo = "";
         try
         {
             ManagementObjectSearcher searcher =
@@ -237,9 +231,9 @@ public class UnqId
             // With several processors, the last one listed wins.
             foreach (ManagementObject queryObj in searcher.Get())
             {
-                unqId = queryObj["ProcessorId"].ToString();
+                cpuInfo = queryObj["ProcessorId"].ToString();
             }
-            return unqId;
+            return cpuInfo;
         }
         catch (ManagementException e)
         {
@@ -254,7 +248,7 @@ public class UnqId
     }
     private static string GetMBInfo()
     {
-        string unqId = "";
+        string mbInfo = "";
         try
         {
             ManagementObjectSearcher searcher =
@@ -262,9 +256,9 @@ public class UnqId
                     "SELECT * FROM Win32_BaseBoard");
             foreach (ManagementObject queryObj in searcher.Get())
             {
-                unqId = queryObj["SerialNumber"].ToString();
+                mbInfo = queryObj["SerialNumber"].ToString();
             }
-            return unqId;
+            return mbInfo;
         }
         catch (ManagementException e)
         {

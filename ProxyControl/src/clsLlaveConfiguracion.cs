@@ -62,18 +62,17 @@ public class TangoLlaveConfiguracion
 
     public TangoLlaveConfiguracion()
     {
-        // Path.Combine with one argument returns it unchanged; the trailing backslash lets a
-        // subkey name be appended directly.
-        string dir64 = System.IO.Path.Combine(@"SOFTWARE\Axoft\Tango2000\llaves\");
-        string dir32 = System.IO.Path.Combine(@"SOFTWARE\Wow6432Node\Axoft\Tango2000\llaves\");
-        string tipoKey = "HKEY_LOCAL_MACHINE\\" + dir64;
-        // The native key is tried first and the Wow6432Node view only if it is missing; tipoKey
+        // The trailing backslash lets a subkey name be appended directly.
+        string dir64 = @"SOFTWARE\Axoft\Tango2000\llaves\";
+        string dir32 = @"SOFTWARE\Wow6432Node\Axoft\Tango2000\llaves\";
+        string ruta = "HKEY_LOCAL_MACHINE\\" + dir64;
+        // The native key is tried first and the Wow6432Node view only if it is missing; ruta
         // must follow whichever was opened, because Registry.GetValue needs the full path.
         this.clave = Registry.LocalMachine.OpenSubKey(dir64);
 
         if (this.clave == null)
         {
-            tipoKey = "HKEY_LOCAL_MACHINE\\" + dir32;
+            ruta = "HKEY_LOCAL_MACHINE\\" + dir32;
             this.clave = Registry.LocalMachine.OpenSubKey(dir32);
         }
 
@@ -95,8 +94,8 @@ public class TangoLlaveConfiguracion
                     // With a single entry it is taken whatever its TipoSistema is.
                     if (this.clave.SubKeyCount == 1)
                     {
-                        this.llave = this.clave.GetSubKeyNames()[0].ToString();
-                        string subKey = tipoKey + this.llave;
+                        this.llave = this.clave.GetSubKeyNames()[0];
+                        string subKey = ruta + this.llave;
 
                         // Registry.GetValue returns the default "" for a missing value, but null
                         // if the whole key vanished; a non-string value makes the cast throw, and
@@ -120,8 +119,8 @@ public class TangoLlaveConfiguracion
                         // llave, so the last match wins.
                         for (int i = 0; i < this.clave.SubKeyCount; i++)
                         {
-                            string nombre = this.clave.GetSubKeyNames()[i].ToString();
-                            string subKey = tipoKey + nombre;
+                            string nombre = this.clave.GetSubKeyNames()[i];
+                            string subKey = ruta + nombre;
 
                             if (Registry.GetValue(subKey, "TipoSistema", "").ToString() == "GESTION")
                             {

@@ -2,7 +2,6 @@ using System;
 
 namespace ProxyControl
 {
-#pragma warning disable CS0169
     /// <summary>
     /// Typed access to an INI file; missing, empty or unparsable values fall back to the caller's
     /// default.
@@ -59,7 +58,7 @@ namespace ProxyControl
         /// <summary>
         /// Always reports true, so DeleteSection cannot tell whether the section existed.
         /// </summary>
-        bool TryDeleteSesion(string section)
+        bool TryDeleteSection(string section)
         {
             propiedades.DeleteSection(section);
             return true;
@@ -77,7 +76,7 @@ namespace ProxyControl
 
         public bool DeleteSection(string section)
         {
-            if (TryDeleteSesion(section))
+            if (TryDeleteSection(section))
             {
                 return true;
             }
@@ -129,12 +128,12 @@ namespace ProxyControl
                 // machine settings.
                 if (!int.TryParse(v, out result))
                 {
-                    double longResult; // ver si es double (Ej: "5,7")
-                    if (!double.TryParse(v, out longResult))
+                    double doubleResult; // ver si es double (Ej: "5,7")
+                    if (!double.TryParse(v, out doubleResult))
                         return defaultValue;
                     // The cast truncates toward zero, so "5,7" gives 5 and "-5,7" gives -5. The
                     // value is clamped first, so one outside the int range gives the nearest bound.
-                    result = (int)Math.Max(minValue, Math.Min(maxValue, longResult));
+                    result = (int)Math.Max(minValue, Math.Min(maxValue, doubleResult));
                 }
                 // Clamping runs after parsing, so an out-of-range number yields the nearest bound,
                 // not the default.
@@ -177,7 +176,6 @@ namespace ProxyControl
         } 
         #endregion
     }
-#pragma warning restore CS0169
 
 
 }

@@ -38,9 +38,9 @@ namespace ProxyControl
             ConfigurationManager.RefreshSection("connectionStrings");
             try
             {
-                SqlConnection conection = new SqlConnection(cs);
-                conection.Open();
-                conection.Close();
+                SqlConnection connection = new SqlConnection(cs);
+                connection.Open();
+                connection.Close();
                 return true;
             }
             catch (Exception)
@@ -62,9 +62,9 @@ namespace ProxyControl
                 sb.UserID = usuario;
                 sb.Password = password;
 
-                SqlConnection conection = new SqlConnection(sb.ConnectionString);
-                conection.Open();
-                conection.Close();
+                SqlConnection connection = new SqlConnection(sb.ConnectionString);
+                connection.Open();
+                connection.Close();
                 return true;
             }
             catch (Exception)

@@ -29,7 +29,7 @@ namespace ProxyControl
         private SimpleButton btnCancelar;
         private SimpleButton btnAceptar;
         private SeparatorControl separatorControl1;
-        private LabelControl lblCRM;
+        private LabelControl lblEntorno;
         private ComboBoxEdit cmbEntorno;
         private IContainer components = null;
         public frmAgregarEmpresa()
@@ -140,10 +140,7 @@ namespace ProxyControl
                 connTest.Open();
                 SqlCommand scTest = new SqlCommand();
                 scTest.Connection = connTest;
-                var query = @"select SYSDATETIME()";                
-                scTest.CommandText = String.Format(query, txtEmpresa.Text,txtDB.Text,
-                                            "2", txtServidor.Text,
-                                            txtUsuario.Text, txtDB.Text);
+                scTest.CommandText = @"select SYSDATETIME()";
                 scTest.ExecuteNonQuery();
                 connTest.Close();
                 return true;
@@ -181,7 +178,7 @@ namespace ProxyControl
             this.btnCancelar = new SimpleButton();
             this.btnAceptar = new SimpleButton();
             this.separatorControl1 = new SeparatorControl();
-            this.lblCRM = new LabelControl();
+            this.lblEntorno = new LabelControl();
             this.cmbEntorno = new ComboBoxEdit();
             ((ISupportInitialize)(this.txtEmpresa.Properties)).BeginInit();
             ((ISupportInitialize)(this.txtDB.Properties)).BeginInit();
@@ -297,13 +294,13 @@ namespace ProxyControl
             this.separatorControl1.Size = new Size(295, 23);
             this.separatorControl1.TabIndex = 13;
             // 
-            // lblCRM
+            // lblEntorno
             // 
-            this.lblCRM.Location = new Point(20, 44);
-            this.lblCRM.Name = "lblCRM";
-            this.lblCRM.Size = new Size(38, 13);
-            this.lblCRM.TabIndex = 14;
-            this.lblCRM.Text = "Entorno";
+            this.lblEntorno.Location = new Point(20, 44);
+            this.lblEntorno.Name = "lblEntorno";
+            this.lblEntorno.Size = new Size(38, 13);
+            this.lblEntorno.TabIndex = 14;
+            this.lblEntorno.Text = "Entorno";
             // 
             // cmbEntorno
             // 
@@ -323,7 +320,7 @@ namespace ProxyControl
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(334, 245);
             this.Controls.Add(this.cmbEntorno);
-            this.Controls.Add(this.lblCRM);
+            this.Controls.Add(this.lblEntorno);
             this.Controls.Add(this.separatorControl1);
             this.Controls.Add(this.btnCancelar);
             this.Controls.Add(this.btnAceptar);

@@ -210,7 +210,7 @@ namespace ProxyControl
         {
             try
             {
-                int c = this.actualizarEmpresas();
+                this.actualizarEmpresas();
 
                 // actualizarEmpresas handles its own errors, so the admin window opens even when
                 // the sync fails.

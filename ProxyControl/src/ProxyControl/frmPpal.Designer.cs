@@ -65,7 +65,7 @@ namespace ProxyControl
             this.grvEmpresas = new DevExpress.XtraGrid.Views.Grid.GridView();
             this.colEmpresaNombre = new DevExpress.XtraGrid.Columns.GridColumn();
             this.txtEmpresa = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
-            this.colEmrpesaNombreBD = new DevExpress.XtraGrid.Columns.GridColumn();
+            this.colEmpresaNombreBD = new DevExpress.XtraGrid.Columns.GridColumn();
             this.txtBD = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
             this.colEmpresaConectar = new DevExpress.XtraGrid.Columns.GridColumn();
             this.chkConectada = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
@@ -80,7 +80,7 @@ namespace ProxyControl
             this.colDesintegrar = new DevExpress.XtraGrid.Columns.GridColumn();
             this.btnDesintegrar = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
             this.mnuEmpresas = new DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel();
-            this.lytControGrouplEmpresas = new DevExpress.XtraLayout.LayoutControlGroup();
+            this.lytControlGroupEmpresas = new DevExpress.XtraLayout.LayoutControlGroup();
             this.itmLayoutEmpresaMenu = new DevExpress.XtraLayout.LayoutControlItem();
             this.itmLayoutEmpresaGrid = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItem1 = new DevExpress.XtraLayout.LayoutControlItem();
@@ -145,7 +145,7 @@ namespace ProxyControl
             ((System.ComponentModel.ISupportInitialize)(this.txtUsuario)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtPassword)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.btnDesintegrar)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.lytControGrouplEmpresas)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lytControlGroupEmpresas)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.itmLayoutEmpresaMenu)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.itmLayoutEmpresaGrid)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem1)).BeginInit();
@@ -384,7 +384,7 @@ namespace ProxyControl
             this.lytControlEmpresas.Name = "lytControlEmpresas";
             this.lytControlEmpresas.OptionsCustomizationForm.DesignTimeCustomizationFormPositionAndSize = new System.Drawing.Rectangle(1129, 228, 650, 400);
             this.lytControlEmpresas.OptionsView.UseDefaultDragAndDropRendering = false;
-            this.lytControlEmpresas.Root = this.lytControGrouplEmpresas;
+            this.lytControlEmpresas.Root = this.lytControlGroupEmpresas;
             this.lytControlEmpresas.Size = new System.Drawing.Size(591, 464);
             this.lytControlEmpresas.TabIndex = 5;
             this.lytControlEmpresas.Text = "layoutControl2";
@@ -433,7 +433,7 @@ namespace ProxyControl
             // 
             this.grvEmpresas.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] {
             this.colEmpresaNombre,
-            this.colEmrpesaNombreBD,
+            this.colEmpresaNombreBD,
             this.colEmpresaConectar,
             this.colEmpresaIntegrada,
             this.colEmpresaServer,
@@ -477,17 +477,17 @@ namespace ProxyControl
             this.txtEmpresa.Name = "txtEmpresa";
             this.txtEmpresa.ReadOnly = true;
             // 
-            // colEmrpesaNombreBD
+            // colEmpresaNombreBD
             // 
-            this.colEmrpesaNombreBD.Caption = "BD";
-            this.colEmrpesaNombreBD.ColumnEdit = this.txtBD;
-            this.colEmrpesaNombreBD.FieldName = "nombreBD";
-            this.colEmrpesaNombreBD.Name = "colEmrpesaNombreBD";
-            this.colEmrpesaNombreBD.OptionsEditForm.ColumnSpan = 3;
-            this.colEmrpesaNombreBD.OptionsEditForm.UseEditorColRowSpan = false;
-            this.colEmrpesaNombreBD.Visible = true;
-            this.colEmrpesaNombreBD.VisibleIndex = 3;
-            this.colEmrpesaNombreBD.Width = 96;
+            this.colEmpresaNombreBD.Caption = "BD";
+            this.colEmpresaNombreBD.ColumnEdit = this.txtBD;
+            this.colEmpresaNombreBD.FieldName = "nombreBD";
+            this.colEmpresaNombreBD.Name = "colEmpresaNombreBD";
+            this.colEmpresaNombreBD.OptionsEditForm.ColumnSpan = 3;
+            this.colEmpresaNombreBD.OptionsEditForm.UseEditorColRowSpan = false;
+            this.colEmpresaNombreBD.Visible = true;
+            this.colEmpresaNombreBD.VisibleIndex = 3;
+            this.colEmpresaNombreBD.Width = 96;
             // 
             // txtBD
             // 
@@ -631,17 +631,17 @@ namespace ProxyControl
             this.mnuEmpresas.ButtonClick += new DevExpress.XtraBars.Docking2010.ButtonEventHandler(this.mnuEmpresas_ButtonClick);
             this.mnuEmpresas.Click += new System.EventHandler(this.mnuEmpresas_Click);
             // 
-            // lytControGrouplEmpresas
+            // lytControlGroupEmpresas
             // 
-            this.lytControGrouplEmpresas.EnableIndentsWithoutBorders = DevExpress.Utils.DefaultBoolean.True;
-            this.lytControGrouplEmpresas.GroupBordersVisible = false;
-            this.lytControGrouplEmpresas.Items.AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] {
+            this.lytControlGroupEmpresas.EnableIndentsWithoutBorders = DevExpress.Utils.DefaultBoolean.True;
+            this.lytControlGroupEmpresas.GroupBordersVisible = false;
+            this.lytControlGroupEmpresas.Items.AddRange(new DevExpress.XtraLayout.BaseLayoutItem[] {
             this.itmLayoutEmpresaMenu,
             this.itmLayoutEmpresaGrid,
             this.layoutControlItem1});
-            this.lytControGrouplEmpresas.Name = "Root";
-            this.lytControGrouplEmpresas.Size = new System.Drawing.Size(591, 464);
-            this.lytControGrouplEmpresas.TextVisible = false;
+            this.lytControlGroupEmpresas.Name = "Root";
+            this.lytControlGroupEmpresas.Size = new System.Drawing.Size(591, 464);
+            this.lytControlGroupEmpresas.TextVisible = false;
             // 
             // itmLayoutEmpresaMenu
             // 
@@ -1068,7 +1068,7 @@ namespace ProxyControl
             ((System.ComponentModel.ISupportInitialize)(this.txtUsuario)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.txtPassword)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.btnDesintegrar)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.lytControGrouplEmpresas)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lytControlGroupEmpresas)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.itmLayoutEmpresaMenu)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.itmLayoutEmpresaGrid)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.layoutControlItem1)).EndInit();
@@ -1117,7 +1117,7 @@ namespace ProxyControl
         private DevExpress.XtraLayout.LayoutControlItem itmLayoutControlPages;
         private DevExpress.XtraLayout.LayoutControl lytControlEmpresas;
         private DevExpress.XtraBars.Docking2010.WindowsUIButtonPanel mnuEmpresas;
-        private DevExpress.XtraLayout.LayoutControlGroup lytControGrouplEmpresas;
+        private DevExpress.XtraLayout.LayoutControlGroup lytControlGroupEmpresas;
         private DevExpress.XtraLayout.LayoutControlItem itmLayoutEmpresaMenu;
         private DevExpress.XtraBars.Navigation.NavigationPage pgeAplicaciones;
         private DevExpress.XtraGrid.GridControl grdEmpresas;
@@ -1141,7 +1141,7 @@ namespace ProxyControl
         private DevExpress.XtraGrid.Columns.GridColumn colEmpresaNombre;
         private DevExpress.XtraGrid.Columns.GridColumn colEmpresaConectar;
         private DevExpress.XtraGrid.Columns.GridColumn colEmpresaIntegrada;
-        private DevExpress.XtraGrid.Columns.GridColumn colEmrpesaNombreBD;
+        private DevExpress.XtraGrid.Columns.GridColumn colEmpresaNombreBD;
         private DevExpress.XtraGrid.Columns.GridColumn colEmpresaServer;
         private DevExpress.XtraGrid.Columns.GridColumn colEmpresaUsuario;
         private ProxyControl.Diccionario_000110_026DataSetTableAdapters.BA_EmpresaTableAdapter adpEmpresa;

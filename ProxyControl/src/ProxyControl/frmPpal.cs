@@ -88,18 +88,18 @@ namespace ProxyControl
         /// </summary>
         private void grvEmpresas_RowUpdated(object sender, RowObjectEventArgs e)
         {
-            DataRowView gridView = (DataRowView)e.Row;
+            DataRowView fila = (DataRowView)e.Row;
 
             // Convert.ToBoolean throws on an empty string, so a null "conectar" or "integrada"
             // value ends the handler with an exception.
-            if (Convert.ToBoolean(gridView.Row["conectar"].ToString()))
+            if (Convert.ToBoolean(fila.Row["conectar"].ToString()))
             {
-                string bd = gridView.Row["nombreBD"].ToString();
-                string server = gridView.Row["server"].ToString();
-                string user = gridView.Row["usuario"].ToString();
-                string password = gridView.Row["password"].ToString();
-                int idServer = int.Parse(gridView.Row["idServer"].ToString());
-                bool newIntegrada = Convert.ToBoolean(gridView.Row["integrada"].ToString());
+                string bd = fila.Row["nombreBD"].ToString();
+                string server = fila.Row["server"].ToString();
+                string user = fila.Row["usuario"].ToString();
+                string password = fila.Row["password"].ToString();
+                int idServer = int.Parse(fila.Row["idServer"].ToString());
+                bool newIntegrada = Convert.ToBoolean(fila.Row["integrada"].ToString());
 
                 if (ConnectionStringHelper.TestearConfiguracion(bd, server, user, password))
                 {
@@ -114,8 +114,8 @@ namespace ProxyControl
                 else
                 {
                     MessageBox.Show("Contraseña Incorrecta");
-                    gridView.Row["conectar"] = false;
-                    gridView.Row["password"] = false;
+                    fila.Row["conectar"] = false;
+                    fila.Row["password"] = false;
                 }
 
             }
@@ -306,11 +306,11 @@ namespace ProxyControl
         {
 
             // GetSelectedRows()[0] throws when no row is selected.
-            DataRow gridView = grvEmpresas.GetDataRow(grvEmpresas.GetSelectedRows()[0]);
+            DataRow fila = grvEmpresas.GetDataRow(grvEmpresas.GetSelectedRows()[0]);
 
             // Stores the value before editing so that RowUpdated can tell a new integration from a
             // row that was already integrated.
-            oldIntegrada = gridView.Field<Boolean>("integrada");
+            oldIntegrada = fila.Field<Boolean>("integrada");
 
             var form = e.EditForm;
             if (form != null)
@@ -331,7 +331,7 @@ namespace ProxyControl
         {
             e.BindableControls[colEmpresaNombre].Enabled = false;
             e.BindableControls[colEmpresaServer].Enabled = false;
-            e.BindableControls[colEmrpesaNombreBD].Enabled = false;
+            e.BindableControls[colEmpresaNombreBD].Enabled = false;
 
             DataRow fila = grvEmpresas.GetFocusedDataRow();
 
@@ -357,14 +357,14 @@ namespace ProxyControl
 
         private void btnDesintegrar_Click(object sender, ButtonPressedEventArgs e)
         {
-            DataRow gridView = grvEmpresas.GetDataRow(grvEmpresas.GetSelectedRows()[0]);
+            DataRow fila = grvEmpresas.GetDataRow(grvEmpresas.GetSelectedRows()[0]);
 
-            string sNombre = gridView.Field<string>("nombre");
-            string bd = gridView.Field<string>("nombreBD");
-            string server = gridView.Field<string>("server");
-            string user = gridView.Field<string>("usuario");
-            string password = gridView.Field<string>("password");
-            int idServer = gridView.Field<int>("idServer");
+            string sNombre = fila.Field<string>("nombre");
+            string bd = fila.Field<string>("nombreBD");
+            string server = fila.Field<string>("server");
+            string user = fila.Field<string>("usuario");
+            string password = fila.Field<string>("password");
+            int idServer = fila.Field<int>("idServer");
 
             // A hard removal needs three Yes answers. Cancelling at the third returns before the
             // integrate prompt, and every other path still reaches it.
@@ -396,11 +396,11 @@ namespace ProxyControl
 
         private void EliminarEmpresa()
         {
-            DataRow gridView = grvEmpresas.GetDataRow(grvEmpresas.GetSelectedRows()[0]);
+            DataRow fila = grvEmpresas.GetDataRow(grvEmpresas.GetSelectedRows()[0]);
 
             // Only companies with idServer 9000 or above can be deleted. The message calls the
             // rest Tango companies.
-            if (int.Parse(gridView["idServer"].ToString()) < 9000)
+            if (int.Parse(fila["idServer"].ToString()) < 9000)
             {
                 MessageBox.Show("Solo se pueden eliminar Empresas que no sean Tango");
                 return;
@@ -414,7 +414,7 @@ namespace ProxyControl
             cmd.Connection = cn;
 
             cmd.CommandText = "DELETE FROM BA_EMPRESA WHERE ID = @id";
-            cmd.Parameters.AddWithValue("@id", gridView["id"]);
+            cmd.Parameters.AddWithValue("@id", fila["id"]);
             cmd.ExecuteNonQuery();
             cn.Close();
 
@@ -442,13 +442,13 @@ namespace ProxyControl
             switch (actionButton)
             {
                 case "N":
-                    var pr = new frmAgregarEmpresa();
-                    pr.ShowDialog();
+                    var agregarEmpresa = new frmAgregarEmpresa();
+                    agregarEmpresa.ShowDialog();
                     adpEmpresa.Fill(dtsDiccionario.BA_Empresa);
                     break;
                 case "E":
-                    DataRow gridView = grvEmpresas.GetDataRow(grvEmpresas.GetSelectedRows()[0]);
-                    oldIntegrada = gridView.Field<Boolean>("integrada");
+                    DataRow fila = grvEmpresas.GetDataRow(grvEmpresas.GetSelectedRows()[0]);
+                    oldIntegrada = fila.Field<Boolean>("integrada");
                     grvEmpresas.ShowEditForm();
                     break;
                 case "D":
