@@ -130,8 +130,7 @@ namespace ProxyControl
             Console.WriteLine(s);
             try
             {
-                System.IO.StreamWriter sw = null;
-                sw = new System.IO.StreamWriter(".\\log.txt", true);
+                System.IO.StreamWriter sw = new System.IO.StreamWriter(".\\log.txt", true);
                 sw.WriteLine(DateTime.Now.ToString() + ": " + s);
                 sw.Flush();
                 sw.Close();
