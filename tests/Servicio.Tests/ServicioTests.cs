@@ -48,6 +48,23 @@ public class ServicioTests
         Assert.Equal("200", pr.code);
         Assert.Equal("127.0.0.1,14330", (string)pr.data.ServerName);
         Assert.Equal("DICCIONARIO", (string)pr.data.DataBaseName);
+        // Un programa de otra máquina de la red: la petición sale de 127.0.0.2.
+        var req = (HttpWebRequest)WebRequest.Create(Proxy.Url + "/getinidata");
+        req.Method = "POST";
+        req.ContentLength = 0;
+        req.ConnectionGroupName = "127.0.0.2";
+        req.ServicePoint.BindIPEndPointDelegate = (sp, remoto, intentos) => new IPEndPoint(IPAddress.Parse("127.0.0.2"), 0);
+        try
+        {
+            using (var resp = req.GetResponse())
+                pr = Newtonsoft.Json.JsonConvert.DeserializeObject<ProxyResponse>(new System.IO.StreamReader(resp.GetResponseStream()).ReadToEnd());
+        }
+        finally
+        {
+            req.ServicePoint.BindIPEndPointDelegate = null;
+        }
+        Assert.Equal("200", pr.code);
+        Assert.Equal("DICCIONARIO", (string)pr.data.DataBaseName);
         string pdicc = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "BALicense", "pdicc.dat");
         cysalin::Crypto.SavePassToFile("Clave@2024", pdicc);
         Assert.Equal("Clave@2024", (string)Proxy.Post("/getinidata", "").data.Password);

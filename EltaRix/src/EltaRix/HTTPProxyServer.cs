@@ -384,8 +384,7 @@ namespace EltaRix
                 case "/proxy/getping":
                     responseString = JsonConvert.SerializeObject(QueryProxyPing());
                     break;
-                // Usuario y contraseña de la base: sólo para los programas de esta máquina.
-                case "/getinidata" when request.IsLocal:
+                case "/getinidata":
                     responseString = JsonConvert.SerializeObject(QueryTangoIniData(xUnqIdHeader, bodyData));
                     break;
                 case "/puesto/add":
